@@ -15,7 +15,7 @@ namespace DRAVEVIO.Robotics.Tps.Controls
 	/// UserControl representing the FlexPendant System > Background subitem in the TPU 
 	/// ControlPanel. 
 	/// </summary>
-	internal class TpsCtrlBackground : DRAVEVIO.Robotics.Tps.Windows.Forms.Base.FPSystemMasterDialog
+	internal class TpsCtrlBackground : DRAVEVIO.Robotics.Tps.Controls.FPSystemMasterDialog
 	{
 		private const string BackgroundImageDefaultPath="(HOME$)/";
 

@@ -13,7 +13,7 @@ namespace DRAVEVIO.Robotics.Tps.Controls
 	/// UserControl representing the FlexPendant System > Default Path subitem in the TPU 
 	/// ControlPanel. 
 	/// </summary>
-	internal class TpsCtrlDefaultPath: DRAVEVIO.Robotics.Tps.Windows.Forms.Base.FPSystemMasterDialog
+	internal class TpsCtrlDefaultPath: DRAVEVIO.Robotics.Tps.Controls.FPSystemMasterDialog
 	{
 		private System.Windows.Forms.Label						_lblOperation;
 		private System.Windows.Forms.Label						_lblDefPath;

@@ -1,0 +1,66 @@
+// Stand-in for the pendant's system settings (Tps.Settings): one XML file, an element a section
+// and an attribute a key. The default file ships with the control panel beside its DLL.
+using System;
+using System.IO;
+using System.Xml;
+
+namespace DRAVEVIO.Robotics.Tps.Settings
+{
+    /// <summary>
+    /// The pendant's system settings.
+    /// </summary>
+    public class TpsFPSystemSettings
+    {
+        /// <summary>
+        /// The name of the default settings file.
+        /// </summary>
+        public const string DefaultFileName = "FPSystemSettings.xml";
+
+        private readonly string _file;
+        private readonly XmlDocument _document = new XmlDocument();
+
+        /// <summary>
+        /// Reads the settings file; an empty name reads the default file.
+        /// </summary>
+        public TpsFPSystemSettings(string file)
+        {
+            _file = string.IsNullOrEmpty(file) ? DefaultFile : file;
+            _document.Load(_file);
+        }
+
+        /// <summary>
+        /// The default settings file, beside the pendant's assemblies.
+        /// </summary>
+        public static string DefaultFile
+        {
+            get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, DefaultFileName); }
+        }
+
+        /// <summary>
+        /// Gives the value of a key, or null where the section or key is absent.
+        /// </summary>
+        public string GetProperty(string section, string key)
+        {
+            XmlElement element = _document.DocumentElement[section];
+            return element != null && element.HasAttribute(key) ? element.GetAttribute(key) : null;
+        }
+
+        /// <summary>
+        /// Sets the value of a key, adding its section where absent.
+        /// </summary>
+        public void SetProperty(string section, string key, string value)
+        {
+            XmlElement element = _document.DocumentElement[section]
+                ?? (XmlElement)_document.DocumentElement.AppendChild(_document.CreateElement(section));
+            element.SetAttribute(key, value);
+        }
+
+        /// <summary>
+        /// Writes the settings to the file.
+        /// </summary>
+        public void StoreSettings()
+        {
+            _document.Save(_file);
+        }
+    }
+}
