@@ -14,7 +14,7 @@ using Xunit;
 namespace DRAVEVIO.Robotics.Tps.Tests
 {
     /// <summary>
-    /// The example host with the control panel, shown over the settings a test gives; the settings
+    /// The example host with the control panel, shown over the shipped settings and those a test adds; the settings
     /// file and the console are put back when it is disposed.
     /// </summary>
     internal sealed class Pendant : IDisposable
@@ -27,7 +27,7 @@ namespace DRAVEVIO.Robotics.Tps.Tests
         {
             if (settings != null)
             {
-                File.WriteAllText(TpsFPSystemSettings.DefaultFile, "<FPSystemSettings>" + settings + "</FPSystemSettings>");
+                File.WriteAllText(TpsFPSystemSettings.DefaultFile, _shippedSettings.Replace("</FPSystemSettings>", settings + "</FPSystemSettings>"));
             }
             Console.SetOut(_output);
             TacStartPanelInfos infos = new TacStartPanelInfos();
