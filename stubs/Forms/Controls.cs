@@ -47,7 +47,7 @@ namespace DRAVEVIO.Robotics.Tps.Windows.Forms
     }
 
     /// <summary>
-    /// The pendant's fonts, by point size; b is bold.
+    /// The pendant's fonts, by pixel size; b is bold.
     /// </summary>
     public static class TpsFont
     {
@@ -61,7 +61,7 @@ namespace DRAVEVIO.Robotics.Tps.Windows.Forms
 
         private static Font _font(float size, FontStyle style)
         {
-            return new Font(FontFamily.GenericSansSerif, size, style);
+            return new Font(FontFamily.GenericSansSerif, size, style, GraphicsUnit.Pixel);
         }
     }
 }
