@@ -22,6 +22,13 @@ namespace DRAVEVIO.Robotics.Tps.Windows.Forms
     /// </summary>
     public class Button : System.Windows.Forms.Button
     {
+        /// <summary>
+        /// Creates a button in the pendant's font.
+        /// </summary>
+        public Button()
+        {
+            Font = TpsFont.Font14;
+        }
     }
 
     /// <summary>
