@@ -89,7 +89,7 @@ namespace DRAVEVIO.Robotics.Tps.Windows.Forms
             _entries.Items.Add("..");
             foreach (string directory in Directory.GetDirectories(_folder))
             {
-                _entries.Items.Add(Path.GetFileName(directory));
+                _entries.Items.Add(Path.GetFileName(directory) + "/");
             }
             foreach (string file in Directory.GetFiles(_folder, _filter.Substring(_filter.IndexOf('|') + 1)))
             {
