@@ -47,6 +47,25 @@ namespace DRAVEVIO.Robotics.Tps.Tests
         }
 
         [Fact]
+        public void ADialogOpenedEarlierKeepsWhatAnotherStoredMeanwhile()
+        {
+            using (Pendant pendant = new Pendant())
+            {
+                Pendant.Press(pendant.Open("UAS View Level"), "Cancel");
+                GTPUMasterDialog_Input1 dialog = pendant.Open("Task Panel Settings");
+                Pendant.Find<RadioButton>(dialog, "ConPanSysTaskAllTasks").PerformClick();
+                Pendant.Press(dialog, "OK");
+
+                dialog = pendant.Open("UAS View Level");
+                Pendant.Find<RadioButton>(dialog, "ConPanSysUASHideRb").PerformClick();
+                Pendant.Press(dialog, "OK");
+
+                Assert.Equal("AllTasks", Pendant.Setting("TaskPanelSettings", "level"));
+                Assert.Equal("Hidden", Pendant.Setting("UASViewLevel", "level"));
+            }
+        }
+
+        [Fact]
         public void TaskPanelStoresTheChoiceAndHandsItToTheController()
         {
             using (Pendant pendant = new Pendant())

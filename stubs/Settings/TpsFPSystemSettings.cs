@@ -1,6 +1,7 @@
 // Stand-in for the pendant's system settings (Tps.Settings): one XML file, an element a section
 // and an attribute a key. The default file ships with the control panel beside its DLL.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Xml;
 
@@ -18,6 +19,7 @@ namespace DRAVEVIO.Robotics.Tps.Settings
 
         private readonly string _file;
         private readonly XmlDocument _document = new XmlDocument();
+        private readonly List<string[]> _changes = new List<string[]>();
 
         /// <summary>
         /// Reads the settings file; an empty name reads the default file.
@@ -50,17 +52,30 @@ namespace DRAVEVIO.Robotics.Tps.Settings
         /// </summary>
         public void SetProperty(string section, string key, string value)
         {
-            XmlElement element = _document.DocumentElement[section]
-                ?? (XmlElement)_document.DocumentElement.AppendChild(_document.CreateElement(section));
-            element.SetAttribute(key, value);
+            _set(_document, section, key, value);
+            _changes.Add(new[] { section, key, value });
         }
 
         /// <summary>
-        /// Writes the settings to the file.
+        /// Writes the values set since the last store into the file, keeping what others stored meanwhile.
         /// </summary>
         public void StoreSettings()
         {
-            _document.Save(_file);
+            XmlDocument stored = new XmlDocument();
+            stored.Load(_file);
+            foreach (string[] change in _changes)
+            {
+                _set(stored, change[0], change[1], change[2]);
+            }
+            stored.Save(_file);
+            _changes.Clear();
+        }
+
+        private static void _set(XmlDocument document, string section, string key, string value)
+        {
+            XmlElement element = document.DocumentElement[section]
+                ?? (XmlElement)document.DocumentElement.AppendChild(document.CreateElement(section));
+            element.SetAttribute(key, value);
         }
     }
 }
