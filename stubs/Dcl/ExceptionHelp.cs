@@ -63,7 +63,7 @@ namespace DRAVEVIO.Robotics.Dcl
         /// </summary>
         public static void HandleException(object obj, string method, Exception exception, string text = null)
         {
-            DclConsole.WriteLine("Error: " + _describe(obj, method, text ?? exception.Message));
+            DclConsole.WriteLine("Error: " + _describe(obj, method, (text == null ? string.Empty : text + ": ") + exception.Message));
         }
 
         private static string _describe(object obj, string method, string text)
