@@ -79,13 +79,13 @@ namespace DRAVEVIO.Robotics.Tps.Tests
         /// <summary>Presses the command of the dialog's command bar.</summary>
         public static void Press(GTPUMasterDialog_Input1 dialog, string command)
         {
-            Find<System.Windows.Forms.Button>(dialog, command, (c, name) => c.Text == name).PerformClick();
+            All(dialog).OfType<System.Windows.Forms.Button>().First(button => button.Text == command).PerformClick();
         }
 
         /// <summary>The control of the dialog, not of a dialog shown over it, named so.</summary>
-        public static T Find<T>(Control dialog, string name, Func<Control, string, bool> match = null) where T : Control
+        public static T Find<T>(Control dialog, string name) where T : Control
         {
-            T found = All(dialog).OfType<T>().FirstOrDefault(c => (match ?? ((x, n) => x.Name == n))(c, name));
+            T found = All(dialog).OfType<T>().FirstOrDefault(c => c.Name == name);
             Assert.True(found != null, "No " + typeof(T).Name + " " + name);
             return found;
         }
