@@ -51,7 +51,7 @@ namespace DRAVEVIO.Robotics.Tps.Tests
                 Assert.Equal("Jogging", Pendant.All(dialog).OfType<TextBox>().Single().Text);
                 Pendant.Press(dialog, "OK");
 
-                Assert.Equal("Jogging", Pendant.Setting("ViewInAuto", "text"));
+                Assert.Equal("ViewInAuto", Pendant.Setting("ViewInAuto", "text"));
                 Assert.Equal("TpsViewJogging.gtpu.dll", Pendant.Setting("ViewInAuto", "dll"));
                 Assert.Equal("Tps.Jogging", Pendant.Setting("ViewInAuto", "type"));
                 Assert.Null(Pendant.Setting("ViewInManual", "type"));
@@ -72,7 +72,7 @@ namespace DRAVEVIO.Robotics.Tps.Tests
                 Assert.Equal("None", Pendant.All(dialog).OfType<TextBox>().Single().Text);
                 Pendant.Press(dialog, "OK");
 
-                Assert.Equal(string.Empty, Pendant.Setting("ViewInManual", "text"));
+                Assert.Equal("ViewInManual", Pendant.Setting("ViewInManual", "text"));
                 Assert.Equal(string.Empty, Pendant.Setting("ViewInManual", "dll"));
                 Assert.Equal(string.Empty, Pendant.Setting("ViewInManual", "type"));
             }

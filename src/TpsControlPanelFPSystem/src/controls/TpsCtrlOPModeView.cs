@@ -192,21 +192,21 @@ namespace DRAVEVIO.Robotics.Tps.ControlPanel
 
                 if (_autoTypeSelected != null)
                 {
-                    _tpsFPSystemSettings.SetProperty(VIEWINAUTO, "text", _autoTypeSelected.Text);
+                    _tpsFPSystemSettings.SetProperty(VIEWINAUTO, "text", VIEWINAUTO);
                     _tpsFPSystemSettings.SetProperty(VIEWINAUTO, "dll", _autoTypeSelected.Tag.ToString());
                     _tpsFPSystemSettings.SetProperty(VIEWINAUTO, "type", _autoTypeSelected.ItemName);
                     changed = true;
                 }
                 if (_manualTypeSelected != null)
                 {
-                    _tpsFPSystemSettings.SetProperty(VIEWINMANUAL, "text", _manualTypeSelected.Text);
+                    _tpsFPSystemSettings.SetProperty(VIEWINMANUAL, "text", VIEWINMANUAL);
                     _tpsFPSystemSettings.SetProperty(VIEWINMANUAL, "dll", _manualTypeSelected.Tag.ToString());
                     _tpsFPSystemSettings.SetProperty(VIEWINMANUAL, "type", _manualTypeSelected.ItemName);
                     changed = true;
                 }
                 if (_manFullTypeSelected != null)
                 {
-                    _tpsFPSystemSettings.SetProperty(VIEWINMANFULL, "text", _manFullTypeSelected.Text);
+                    _tpsFPSystemSettings.SetProperty(VIEWINMANFULL, "text", VIEWINMANFULL);
                     _tpsFPSystemSettings.SetProperty(VIEWINMANFULL, "dll", _manFullTypeSelected.Tag.ToString());
                     _tpsFPSystemSettings.SetProperty(VIEWINMANFULL, "type", _manFullTypeSelected.ItemName);
                     changed = true;
