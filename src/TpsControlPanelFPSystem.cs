@@ -72,8 +72,15 @@ namespace DRAVEVIO.Robotics.Tps.ControlPanel {
         {
             try
             {
-                if (!IsDisposed)
+                if (!IsDisposed && disposing)
                 {
+                    foreach (Control view in new Control[] { this._UASView, this._BackgroundView, this._ExceptionView, this._PosNamingRules, this._TaskPanelSettings })
+                    {
+                        if (view != null)
+                        {
+                            view.Dispose();
+                        }
+                    }
                 }
 
                 base.Dispose(disposing);
@@ -300,7 +307,7 @@ namespace DRAVEVIO.Robotics.Tps.ControlPanel {
         {
             try
             {
-                this._OpModeChange.Closed -= new System.EventHandler(this.OnAdditionalTestView_Closed);
+                this._OpModeChange.Closed -= new System.EventHandler(this.OnOpModeChange_Closed);
                 this._OpModeChange.Dispose();
                 this._OpModeChange = null;
             }

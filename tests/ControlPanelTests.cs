@@ -46,6 +46,19 @@ namespace DRAVEVIO.Robotics.Tps.Tests
             }
         }
 
+        [Theory]
+        [InlineData("Task Panel Settings")]
+        [InlineData("Background")]
+        public void ClosingTheWindowReleasesTheDialogShownOverIt(string entry)
+        {
+            using (Pendant pendant = new Pendant())
+            {
+                GTPUMasterDialog_Input1 dialog = pendant.Open(entry);
+                pendant.Host.Close();
+                Assert.True(dialog.IsDisposed);
+            }
+        }
+
         [Fact]
         public void CloseClosesThePanelAndItsWindow()
         {

@@ -254,6 +254,7 @@ namespace DRAVEVIO.Robotics.Tps.Controls
 							_txtStoredAs.Text = "";
 							_lblStoredAs.Hide();
 						}
+						dlg.Dispose();
 					}
 					else
 					{
@@ -310,6 +311,7 @@ namespace DRAVEVIO.Robotics.Tps.Controls
 					_menuItmBrowse = null;
 					_menuItmDefault = null;
 				}
+				base.Dispose(disposing);
 			}
 			catch( GeneralException ex )
 			{

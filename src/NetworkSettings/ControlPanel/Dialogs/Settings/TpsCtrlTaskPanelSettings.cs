@@ -133,6 +133,7 @@ namespace DRAVEVIO.Robotics.Tps.Controls
                         _radioBtnOnlyNormal = null;
                     }
                 }
+                base.Dispose(disposing);
             }
             catch (GeneralException gex)
             {
