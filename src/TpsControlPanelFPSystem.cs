@@ -344,11 +344,11 @@ namespace DRAVEVIO.Robotics.Tps.ControlPanel {
         }
         private Control _getParentControl()
         {
-            Control parentCtrl = (Control)this.Parent;
+            Control parentCtrl = this.Parent;
 
             while (parentCtrl.Width < 639 || parentCtrl.Height < 390)
             {
-                parentCtrl = (Control)parentCtrl.Parent;
+                parentCtrl = parentCtrl.Parent;
             }
             return parentCtrl;
         }
