@@ -80,11 +80,11 @@ namespace DRAVEVIO.Robotics.Tps.ControlPanel {
                     #region Prepare All and None buttons
 
                     DRAVEVIO.Robotics.Tps.Windows.Forms.MenuItem _cmdAll = new DRAVEVIO.Robotics.Tps.Windows.Forms.MenuItem();
-                    _cmdAll.Text = this.TpsRM.GetString("VIEWIO_TXT_PREFCMDALL"); ;
+                    _cmdAll.Text = this.TpsRM.GetString("VIEWIO_TXT_PREFCMDALL");
                     _cmdAll.Click += new System.EventHandler(this._onAllClick);
 
                     DRAVEVIO.Robotics.Tps.Windows.Forms.MenuItem _cmdNone = new DRAVEVIO.Robotics.Tps.Windows.Forms.MenuItem();
-                    _cmdNone.Text = this.TpsRM.GetString("VIEWIO_TXT_PREFCMDNONE"); ;
+                    _cmdNone.Text = this.TpsRM.GetString("VIEWIO_TXT_PREFCMDNONE");
                     _cmdNone.Click += new System.EventHandler(this._onNoneClick);
 
                     this.Menu.MenuItems.Add(_cmdAll);

@@ -368,8 +368,7 @@ namespace DRAVEVIO.Robotics.Tps.Controls
 					// check GIF file is okay
 					try
 					{
-						ITafMisc m=(ITafMisc)_tafSite;
-						m. SetNewBackgroundImage(file);
+						((ITafMisc)_tafSite).SetNewBackgroundImage(file);
 					}
 					catch(GeneralException) 
 					{
@@ -381,8 +380,7 @@ namespace DRAVEVIO.Robotics.Tps.Controls
 				}
 				else
 				{
-					ITafMisc m=(ITafMisc)_tafSite;
-					m.SetNewBackgroundImage(string.Empty);
+					((ITafMisc)_tafSite).SetNewBackgroundImage(string.Empty);
 				}
 
 
