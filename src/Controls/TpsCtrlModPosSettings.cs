@@ -11,7 +11,7 @@ using CheckBox = DRAVEVIO.Robotics.Tps.Windows.Forms.CheckBox;
 namespace DRAVEVIO.Robotics.Tps.Controls
 {
     /// <summary>
-    /// TpsControlPanelModPosSettings
+    /// TpsCtrlModPosSettings
     /// </summary>
     internal class TpsCtrlModPosSettings : FPSystemMasterDialog
     {
@@ -22,8 +22,8 @@ namespace DRAVEVIO.Robotics.Tps.Controls
         private TpsLabel _lblWobj;
 
         private TpsFPSystemSettings _tpsFPSystemSettings;
-        private string _tpsMosPosSettingsTool = string.Empty;
-        private string _tpsMosPosSettingsWobj = string.Empty;
+        private string _tpsModPosSettingsTool = string.Empty;
+        private string _tpsModPosSettingsWobj = string.Empty;
 
         public TpsCtrlModPosSettings()
         {
@@ -34,16 +34,16 @@ namespace DRAVEVIO.Robotics.Tps.Controls
                 InitializeComponent();
                 InitText();
 
-                _tpsMosPosSettingsTool = _tpsFPSystemSettings.GetProperty("ModPosSettings", "tool");
-                if (string.IsNullOrEmpty(_tpsMosPosSettingsTool) ||
-                    _tpsMosPosSettingsTool == "No")
+                _tpsModPosSettingsTool = _tpsFPSystemSettings.GetProperty("ModPosSettings", "tool");
+                if (string.IsNullOrEmpty(_tpsModPosSettingsTool) ||
+                    _tpsModPosSettingsTool == "No")
                     _cbTool.Checked = false;
                 else
                     _cbTool.Checked = true;
 
-                _tpsMosPosSettingsWobj = _tpsFPSystemSettings.GetProperty("ModPosSettings", "wobj");
-                if (string.IsNullOrEmpty(_tpsMosPosSettingsWobj) ||
-                    _tpsMosPosSettingsWobj == "No")
+                _tpsModPosSettingsWobj = _tpsFPSystemSettings.GetProperty("ModPosSettings", "wobj");
+                if (string.IsNullOrEmpty(_tpsModPosSettingsWobj) ||
+                    _tpsModPosSettingsWobj == "No")
                     _cbWobj.Checked = false;
                 else
                     _cbWobj.Checked = true;
@@ -59,7 +59,7 @@ namespace DRAVEVIO.Robotics.Tps.Controls
         }
 
         /// <summary>
-        /// SetText
+        /// InitText
         /// </summary>
         private void InitText()
         {
@@ -76,29 +76,29 @@ namespace DRAVEVIO.Robotics.Tps.Controls
         }
 
         /// <summary>
-        /// _saveSettingsToXMLFile
+        /// SaveSettingsToXMLFile
         /// </summary>
         private void SaveSettingsToXMLFile()
         {
             try
             {
-                if (_cbTool.Checked == true && _tpsMosPosSettingsTool != "Yes")
+                if (_cbTool.Checked == true && _tpsModPosSettingsTool != "Yes")
                 {
                     _tpsFPSystemSettings.SetProperty("ModPosSettings", "tool", "Yes");
                     _tpsFPSystemSettings.StoreSettings();
                 }
-                else if (_cbTool.Checked == false && _tpsMosPosSettingsTool == "Yes")
+                else if (_cbTool.Checked == false && _tpsModPosSettingsTool == "Yes")
                 {
                     _tpsFPSystemSettings.SetProperty("ModPosSettings", "tool", "No");
                     _tpsFPSystemSettings.StoreSettings();
                 }
 
-                if (_cbWobj.Checked == true && _tpsMosPosSettingsWobj != "Yes")
+                if (_cbWobj.Checked == true && _tpsModPosSettingsWobj != "Yes")
                 {
                     _tpsFPSystemSettings.SetProperty("ModPosSettings", "wobj", "Yes");
                     _tpsFPSystemSettings.StoreSettings();
                 }
-                else if (_cbWobj.Checked == false && _tpsMosPosSettingsWobj == "Yes")
+                else if (_cbWobj.Checked == false && _tpsModPosSettingsWobj == "Yes")
                 {
                     _tpsFPSystemSettings.SetProperty("ModPosSettings", "wobj", "No");
                     _tpsFPSystemSettings.StoreSettings();

@@ -112,7 +112,7 @@ namespace DRAVEVIO.Robotics.Tps.Controls
         }
 
         /// <summary>
-        /// saveSettingsToXMLFile
+        /// _saveSettingsToXMLFile
         /// </summary>
         private void _saveSettingsToXMLFile()
         {
