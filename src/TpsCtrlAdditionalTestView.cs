@@ -79,16 +79,16 @@ namespace DRAVEVIO.Robotics.Tps.ControlPanel {
 
                     #region Prepare All and None buttons
 
-                    DRAVEVIO.Robotics.Tps.Windows.Forms.MenuItem _cmdAll = new DRAVEVIO.Robotics.Tps.Windows.Forms.MenuItem();
-                    _cmdAll.Text = this.TpsRM.GetString("VIEWIO_TXT_PREFCMDALL");
-                    _cmdAll.Click += new System.EventHandler(this._onAllClick);
+                    DRAVEVIO.Robotics.Tps.Windows.Forms.MenuItem cmdAll = new DRAVEVIO.Robotics.Tps.Windows.Forms.MenuItem();
+                    cmdAll.Text = this.TpsRM.GetString("VIEWIO_TXT_PREFCMDALL");
+                    cmdAll.Click += new System.EventHandler(this._onAllClick);
 
-                    DRAVEVIO.Robotics.Tps.Windows.Forms.MenuItem _cmdNone = new DRAVEVIO.Robotics.Tps.Windows.Forms.MenuItem();
-                    _cmdNone.Text = this.TpsRM.GetString("VIEWIO_TXT_PREFCMDNONE");
-                    _cmdNone.Click += new System.EventHandler(this._onNoneClick);
+                    DRAVEVIO.Robotics.Tps.Windows.Forms.MenuItem cmdNone = new DRAVEVIO.Robotics.Tps.Windows.Forms.MenuItem();
+                    cmdNone.Text = this.TpsRM.GetString("VIEWIO_TXT_PREFCMDNONE");
+                    cmdNone.Click += new System.EventHandler(this._onNoneClick);
 
-                    this.Menu.MenuItems.Add(_cmdAll);
-                    this.Menu.MenuItems.Add(_cmdNone);
+                    this.Menu.MenuItems.Add(cmdAll);
+                    this.Menu.MenuItems.Add(cmdNone);
 
                     #endregion
 
@@ -129,11 +129,11 @@ namespace DRAVEVIO.Robotics.Tps.ControlPanel {
                     }
                 }
                 if (_nonRABTestViews != null) {
-                    foreach (string X in this._nonRABTestViews) {
+                    foreach (string testView in this._nonRABTestViews) {
                         if (tmpStr.ToString() != string.Empty) {
                             tmpStr.Append(',');
                         }
-                        tmpStr.Append(X);
+                        tmpStr.Append(testView);
                     }
                     this._nonRABTestViews.Clear();
                     this._nonRABTestViews = null;
@@ -152,9 +152,9 @@ namespace DRAVEVIO.Robotics.Tps.ControlPanel {
             try {
                 bool exists = false;
                 if (_selectedViews != null) {
-                    foreach (string temp in this._selectedViews) {
+                    foreach (string selectedView in this._selectedViews) {
                         foreach (DRAVEVIO.Robotics.Tps.Windows.Forms.ListViewItem lvi in this._listView.Items) {
-                            if (temp == lvi.ItemName) {
+                            if (selectedView == lvi.ItemName) {
                                 exists = true;
                                 break;
                             }
@@ -163,7 +163,7 @@ namespace DRAVEVIO.Robotics.Tps.ControlPanel {
                             if (this._nonRABTestViews == null) {
                                 this._nonRABTestViews = new ArrayList();
                             }
-                            this._nonRABTestViews.Add(temp);
+                            this._nonRABTestViews.Add(selectedView);
                         }
                         exists = false;
                     }

@@ -237,16 +237,16 @@ namespace DRAVEVIO.Robotics.Tps.Controls
 			try
 			{
 				GTPUOpenFileDialog dlg = sender as GTPUOpenFileDialog;
-				string temp = string.Empty;
+				string storedPath = string.Empty;
 				if (dlg != null ) 
 				{
 					if( dlg.DialogResult == DialogResult.OK )
 					{
-						temp = _fs.ConvertFilePath2EnvironmentVariables(dlg.FileName);
-						_target.Text = _fs.ConvertFilePath(temp);
-						if(_target.Text != temp)
+						storedPath = _fs.ConvertFilePath2EnvironmentVariables(dlg.FileName);
+						_target.Text = _fs.ConvertFilePath(storedPath);
+						if(_target.Text != storedPath)
 						{
-							_txtStoredAs.Text = temp;
+							_txtStoredAs.Text = storedPath;
 							_lblStoredAs.Show();
 						}
 						else

@@ -164,16 +164,16 @@ namespace DRAVEVIO.Robotics.Tps.Controls {
 
         private void _initSettings() {
             try {
-                string temp = _tpsFPSystemSettings.GetProperty("ExceptionHandling","ConversionRule");
-                if (temp == null || temp == ConversionRuleFromHRes2Exception.unexpectedToGeneral.ToString()) {
+                string value = _tpsFPSystemSettings.GetProperty("ExceptionHandling","ConversionRule");
+                if (value == null || value == ConversionRuleFromHRes2Exception.unexpectedToGeneral.ToString()) {
                     _conversionRule = ConversionRuleFromHRes2Exception.unexpectedToGeneral;
                 }
                 else {
                     _conversionRule = ConversionRuleFromHRes2Exception.unexpectedToInternal;
                 }
-                temp = _tpsFPSystemSettings.GetProperty("ExceptionHandling", "DisplayLevel");
-                if (temp != null) {
-                    _displayLevel = Convert.ToInt32(temp,10);
+                value = _tpsFPSystemSettings.GetProperty("ExceptionHandling", "DisplayLevel");
+                if (value != null) {
+                    _displayLevel = Convert.ToInt32(value,10);
                 }
             }
 			catch(Exception assertException) {
